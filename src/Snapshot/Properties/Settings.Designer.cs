@@ -8,8 +8,7 @@ namespace Snapshot.Properties {
         
         public static Settings Value {
             get {
-                if ((m_Value != null)) {
-                } else {
+                if ((m_Value == null)) {
                     System.Threading.Monitor.Enter(m_SyncObject);
                     if ((m_Value == null)) {
                         try {
