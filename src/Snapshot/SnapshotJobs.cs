@@ -24,9 +24,7 @@ namespace Snapshot
             snapshotConn.Open();
 
             SqlCommand cmd = snapshotConn.CreateCommand();
-            SqlTransaction snapshotTran = null;
-
-            snapshotTran = snapshotConn.BeginTransaction(IsolationLevel.Snapshot);
+            SqlTransaction snapshotTran = snapshotConn.BeginTransaction(IsolationLevel.Snapshot);
 
             SqlCommand cmd1 = new SqlCommand("insert into jobs values('new job', 100, 100)", snapshotConn, snapshotTran);
 
